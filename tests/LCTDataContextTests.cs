@@ -69,7 +69,8 @@ namespace LCTDataContext.Tests
             chip.SetGainInfo(new GainInfo() { Red = 1, Green = 2, Blue = 3 });
             Assert.Equal(2, card.VarData.DisplayParam.Gain.Green);
             Assert.Equal(3, chip.GetGainInfo().Blue);
-            Assert.Equal(new[] { 40, 32, 24 }, new[] { chip.GetDefaultGain().Red, chip.GetDefaultGain().Green, chip.GetDefaultGain().Blue });
+            GainInfo defaultGain = chip.GetDefaultGain();
+            Assert.Equal(new[] { 40, 32, 24 }, new[] { defaultGain.Red, defaultGain.Green, defaultGain.Blue });
             Assert.Equal(63, chip.GetGainStepInfo().Max);
             Assert.Empty(chip.CreateDefineCurrentGainStepInfo().Steps);
         }
