@@ -33,7 +33,7 @@ namespace Nova.DMLayer.Object.ScanBoard
 
         /// <summary>
         /// Makes sure the cabinet has its module list (one module when it has none) and takes the
-        /// cabinet's scan type from module 0.
+        /// cabinet's scan type from module 0. isUpdate is not read here.
         /// </summary>
         public void UpdateRecivedCardParamByCabinetStruct(bool isUpdate)
         {

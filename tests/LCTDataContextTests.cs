@@ -3,7 +3,6 @@ using Common.Params;
 using Common.Public.Enums;
 using Common.SmartSetting.CommonData;
 using Common.SmartSetting.Model;
-using LCTDataContext;
 using Nova.DMLayer.Object.CabinetConstruction;
 using Nova.DMLayer.Object.ChipCommonData;
 using Nova.DMLayer.Object.DeviceManager;
