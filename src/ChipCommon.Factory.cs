@@ -21,8 +21,10 @@ namespace ChipCommon.Factory
             hasModify = card.ChipList == null;
             if (hasModify)
             {
-                ModuleChipType moduleChip = ModuleChipTypeHelpher.Parse(card.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType);
-                card.ChipList = new List<IChipCommon>() { chipType == ModuleChipType.Chip_CFD656A ? new ChipCFD656A() : new DriverChip(moduleChip) };
+                card.ChipList = new List<IChipCommon>()
+                {
+                    chipType == ModuleChipType.Chip_CFD656A ? new ChipCFD656A() : new DriverChip(ModuleChipTypeHelpher.Parse(card.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType))
+                };
             }
             int index = card.SelectChipModelIndex >= 0 && card.SelectChipModelIndex < card.ChipList.Count ? card.SelectChipModelIndex : 0;
             ConstValue.NowSelectChipCommon = card.ChipList[index];
