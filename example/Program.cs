@@ -13,6 +13,7 @@ namespace Example
     /// </summary>
     internal static class Program
     {
+        [STAThread]
         private static void Main()
         {
             Console.WriteLine("CFD656A HighOrLowEffective: " + SmartSetHelper.GetChipBaseProperty(ModuleChipType.Chip_CFD656A.ChipCode).HighOrLowEffective);
@@ -38,7 +39,7 @@ namespace Example
                 ScanType = 8,
                 ChipNumPerColor = 4,
                 SerialColorNum = 3,
-                ChannelIndex = 2
+                ChannelIndex = 5
             };
             SmartSetHelper.EnterFirstStepParamSettiing(param);
             AutoSetStepParam next = SmartSettingConstValue.Instance.NextStepParamInstance;

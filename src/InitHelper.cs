@@ -408,9 +408,9 @@ namespace LCTDataContext
         private static bool GetMainVersion(ChipLibVersion chipVersion, out MainVersion mainVersion)
         {
 
-            // Parses by the enum name or number text, so a MainVer not defined in MainVersion is
-            // rejected and logged.
-            if (!Enum.TryParse(chipVersion.MainVer.ToString(), out MainVersion dstVersion))
+            // Parses the number text, which Enum.TryParse accepts for any number; a MainVer that
+            // MainVersion does not define is then rejected by Enum.IsDefined and logged.
+            if (!Enum.TryParse(chipVersion.MainVer.ToString(), out MainVersion dstVersion) || !Enum.IsDefined(typeof(MainVersion), dstVersion))
             {
                 mainVersion = MainVersion.Version_Default;
 
