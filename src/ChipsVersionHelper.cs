@@ -85,9 +85,9 @@ namespace LCTDataContext
                 {
                     foreach (var subVer in item.ChipVersion.SubVers)
                     {
-                        // With no application and no matching key the notice becomes an empty
+                        // With no application, a null notice or no matching key gives an empty
                         // string rather than the raw key.
-                        string tepSubVer = Application.Current != null ? ModeBase.GetLangStrEx("", subVer.Notice) : (resInfo.Contains(subVer.Notice) ? resInfo[subVer.Notice].ToString() : "");
+                        string tepSubVer = Application.Current != null ? ModeBase.GetLangStrEx("", subVer.Notice) : (subVer.Notice != null && resInfo.Contains(subVer.Notice) ? resInfo[subVer.Notice].ToString() : "");
                         temp.SubVers.Add(new SubVersionInfo()
                         {
                             Notice = String.IsNullOrEmpty(subVer.Notice) ? "" : tepSubVer,

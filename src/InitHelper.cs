@@ -281,7 +281,7 @@ namespace LCTDataContext
 
         /// <summary>
         /// Changes only the sub-version of an already initialised driver version, then refreshes
-        /// the bound control; the main version is only checked for validity.
+        /// the bound control when Init built one; the main version is only checked for validity.
         /// </summary>
         public static void UpdateChipVersionInfo(ChipLibVersion chipVersion)
         {
@@ -295,7 +295,7 @@ namespace LCTDataContext
                 return;
             }
             CommonConstValue.Instance.ReceiverCardInstance.ConstData.DriverChipVersion.SubVer = chipVersion.SubVer;
-            BindUserControl.RefreshData();
+            BindUserControl?.RefreshData();
         }
 
         /// <summary>
@@ -342,7 +342,8 @@ namespace LCTDataContext
                 return chipInfoTemp.ChipDisplayName;
             }
             chipRealID = ChipID;
-            return chipInfoTemp.ChipDisplayName;
+            // A chip that the catalogue does not hold has no name.
+            return chipInfoTemp?.ChipDisplayName;
         }
         /// <summary>
         /// 根据模组中的芯片类型及驱动类型获取真实是什么芯片，弃用原来模组设置的芯片

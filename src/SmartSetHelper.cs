@@ -52,9 +52,14 @@ namespace LCTDataContext
             InitReceiverCardProperty(param);
             //将模组信息存储，下一步
             SaveModuleInfoToAutoStepPram(param);
-            // This cast assumes InitReceiverCardProperty produced a card whose ChipList has at
-            // least one entry implementing IChipSmartSettingStepFactory; its bool result is
-            // ignored, so a failed card creation leaves the previous card in place.
+            // The step ends, with IsEditing cleared, when there is no card or its first chip does
+            // not support smart-setting steps; InitReceiverCardProperty's bool result is ignored,
+            // so a failed card creation leaves the previous card in place.
+            if (!(CommonConstValue.Instance.ReceiverCardInstance?.ChipList?.Count > 0 && CommonConstValue.Instance.ReceiverCardInstance.ChipList[0] is IChipSmartSettingStepFactory))
+            {
+                ConstValue.Instance.IsEditing = false;
+                return;
+            }
             ChipSmartSettingStepFactory = (IChipSmartSettingStepFactory)CommonConstValue.Instance.ReceiverCardInstance.ChipList[0];
             // The clone is taken after SaveModuleInfoToAutoStepPram, so the earlier writes to
             // NextStepParamInstance are replaced by a copy of param itself.
@@ -218,8 +223,12 @@ namespace LCTDataContext
         /// </summary>
         public static void EnterChannelStepParamSettiing(AutoSetStepParam param)
         {
-            // Requires a receiving card with a non-empty ChipList whose first entry implements
-            // IChipSmartSettingStepFactory; otherwise the cast or index throws.
+            // Nothing is sent without a receiving card whose first chip supports smart-setting
+            // steps.
+            if (!(CommonConstValue.Instance.ReceiverCardInstance?.ChipList?.Count > 0 && CommonConstValue.Instance.ReceiverCardInstance.ChipList[0] is IChipSmartSettingStepFactory))
+            {
+                return;
+            }
             ChipSmartSettingStepFactory = (IChipSmartSettingStepFactory)CommonConstValue.Instance.ReceiverCardInstance.ChipList[0];
             ChipSmartSettingStepFactory.GetChannelColorSettingDataPackage(param.ChannelIndex);
         }

@@ -141,6 +141,9 @@ namespace LCTDataContext.Tests
             var accessor = new DataAccessor() { LCTSendDele = data => { sent.Add(data); return true; } };
             SendScanBoardParameters.Instance.Accessor = accessor;
             SendScanBoardParameters.Instance.Param = new ProtocolLibV3Command() { dataAccessor = accessor };
+            CommonConstValue.Instance.ReceiverCardInstance = null;
+            SmartSetHelper.EnterChannelStepParamSettiing(new AutoSetStepParam() { ChannelIndex = 7 });
+            Assert.Empty(sent);
             ReceiverCardTests.LoadCard(ModuleChipType.Chip_CFD656A, new ChipCFD656A());
             SmartSetHelper.EnterChannelStepParamSettiing(new AutoSetStepParam() { ChannelIndex = 7 });
             byte[] package = sent.Single();
