@@ -30,9 +30,8 @@ namespace LCTDataContext
             {
                 return chipsInfo;
             }
-            ChipCommon.Model.ArrayChipMarker marker = new ChipCommon.Model.ArrayChipMarker();
-            var marksTemp = ArrayChipMarker.Instance;
-            List<ChipConfig> listConfigs = marksTemp.GetChipInfo();
+            var marker = ArrayChipMarker.Instance;
+            List<ChipConfig> listConfigs = marker.GetChipInfo();
             bool isGroupCode = false;
             // Prefers a plain chip entry (GroupCode 0 or less); only when none matches is the code
             // read as a group code.
@@ -87,10 +86,10 @@ namespace LCTDataContext
                     {
                         // With no application, a null notice or no matching key gives an empty
                         // string rather than the raw key.
-                        string tepSubVer = Application.Current != null ? ModeBase.GetLangStrEx("", subVer.Notice) : (subVer.Notice != null && resInfo.Contains(subVer.Notice) ? resInfo[subVer.Notice].ToString() : "");
+                        string notice = Application.Current != null ? ModeBase.GetLangStrEx("", subVer.Notice) : (subVer.Notice != null && resInfo.Contains(subVer.Notice) ? resInfo[subVer.Notice].ToString() : "");
                         temp.SubVers.Add(new SubVersionInfo()
                         {
-                            Notice = String.IsNullOrEmpty(subVer.Notice) ? "" : tepSubVer,
+                            Notice = String.IsNullOrEmpty(subVer.Notice) ? "" : notice,
                             Revision = subVer.Revision,
                             Version = subVer.Version
                         });
