@@ -90,13 +90,13 @@ namespace LCTDataContext
                 chipCode = chipType.ChipCode;
             }
 
-            ReceiverCard newReceiverCard = FourthChipLoader.GetFourthGenerationReceiverCard(ModuleChipTypeHelpher.Parse((int)chipCode));
+            ReceiverCard newReceiverCard = FourthChipLoader.GetFourthGenerationReceiverCard(ModuleChipTypeHelpher.Parse(chipCode));
             CommonConstValue.Instance.ReceiverCardInstance = newReceiverCard;
             CommonConstValue.Instance.ReceiverCardInstance.Is3thApp = true;
             // Runs once so the cabinet structure exists before ModuleInfos[0] is written, and
             // again after the chip data is copied back in so derived parameters use the new chip.
             CommonConstValue.Instance.ReceiverCardInstance.UpdateRecivedCardParamByCabinetStruct(true);
-            CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType = (int)chipCode;
+            CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType = chipCode;
             CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleDriverChipType = CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType;
             if (chipInfoTemp != null)
             {
@@ -144,7 +144,7 @@ namespace LCTDataContext
                 decodeMainType = (ModuleDecodeType)decodeType;
             }
 
-            BindUserControl = ChipFactoryHelper.CreateUserControl(chipMainType, decodeMainType.ToString(), ChipCommon.Enums.TransferState.Default, out bool contains, true);
+            BindUserControl = ChipFactoryHelper.CreateUserControl(chipMainType, decodeMainType.ToString(), ChipCommon.Enums.TransferState.Default, out bool hasModify, true);
         }
 
         /// <summary>
@@ -168,13 +168,13 @@ namespace LCTDataContext
                 chipCode = chipType.ChipCode;
             }
 
-            ReceiverCard newReceiverCard = FourthChipLoader.GetFourthGenerationReceiverCard(ModuleChipTypeHelpher.Parse((int)chipCode));
+            ReceiverCard newReceiverCard = FourthChipLoader.GetFourthGenerationReceiverCard(ModuleChipTypeHelpher.Parse(chipCode));
             CommonConstValue.Instance.ReceiverCardInstance = newReceiverCard;
             CommonConstValue.Instance.ReceiverCardInstance.Is3thApp = true;
             CommonConstValue.Instance.ReceiverCardInstance.UpdateRecivedCardParamByCabinetStruct(true);
 
 
-            CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType = (int)chipCode;
+            CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType = chipCode;
             CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleDriverChipType = CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType;
             if (chipInfoTemp != null)
             {
@@ -207,8 +207,8 @@ namespace LCTDataContext
             {
                 return;
             }
-            string chipType3 = (string)(ModuleChipType)CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType;
-            BindUserControl = ChipFactoryHelper.CreateUserControl(chipType3, ModuleDecodeType.Decode_NL9709.ToString(), ChipCommon.Enums.TransferState.Default, out bool contains, true);
+            string chipMainType = (string)(ModuleChipType)CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType;
+            BindUserControl = ChipFactoryHelper.CreateUserControl(chipMainType, ModuleDecodeType.Decode_NL9709.ToString(), ChipCommon.Enums.TransferState.Default, out bool hasModify, true);
         }
 
 
@@ -221,12 +221,11 @@ namespace LCTDataContext
             SetLCTDelegateInfo(myDele);
 
 
-            ModuleChipType chipCode = chipType;
-            ReceiverCard newReceiverCard = FourthChipLoader.GetFourthGenerationReceiverCard(ModuleChipTypeHelpher.Parse((int)chipCode));
+            ReceiverCard newReceiverCard = FourthChipLoader.GetFourthGenerationReceiverCard(ModuleChipTypeHelpher.Parse((int)chipType));
             CommonConstValue.Instance.ReceiverCardInstance = newReceiverCard;
             CommonConstValue.Instance.ReceiverCardInstance.Is3thApp = true;
             CommonConstValue.Instance.ReceiverCardInstance.UpdateRecivedCardParamByCabinetStruct(true);
-            CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType = (int)chipCode;
+            CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType = (int)chipType;
             CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleDriverChipType = CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].DriverChipType;
             // The driver-chip version is only set when given; later UpdateChipVersionInfo calls
             // rely on it being present.
@@ -273,7 +272,7 @@ namespace LCTDataContext
             {
                 decodeMainType = (ModuleDecodeType)decodeType;
             }
-            BindUserControl = ChipFactoryHelper.CreateUserControl(chipMainType, decodeMainType.ToString(), ChipCommon.Enums.TransferState.Default, out bool contains, true);
+            BindUserControl = ChipFactoryHelper.CreateUserControl(chipMainType, decodeMainType.ToString(), ChipCommon.Enums.TransferState.Default, out bool hasModify, true);
         }
 
 
@@ -318,7 +317,7 @@ namespace LCTDataContext
                 return;
             }
             // Applies to the first chip object in ChipList.
-            var mainChip = CommonConstValue.Instance.ReceiverCardInstance.ChipList[0] as IChipCommon;
+            var mainChip = CommonConstValue.Instance.ReceiverCardInstance.ChipList[0];
             mainChip.EditFrequency(model);
         }
 
