@@ -51,7 +51,7 @@ namespace LCTDataContext
             //根据芯片类型，创建接收卡
             InitReceiverCardProperty(param);
             //将模组信息存储，下一步
-            SaveModuleInfoToAutoStepPram(param);
+            SaveModuleInfoToAutoStepParam(param);
             // The step ends, with IsEditing cleared, when there is no card or its first chip does
             // not support smart-setting steps; InitReceiverCardProperty's bool result is ignored,
             // so a failed card creation leaves the previous card in place.
@@ -61,7 +61,7 @@ namespace LCTDataContext
                 return;
             }
             ChipSmartSettingStepFactory = (IChipSmartSettingStepFactory)CommonConstValue.Instance.ReceiverCardInstance.ChipList[0];
-            // The clone is taken after SaveModuleInfoToAutoStepPram, so the earlier writes to
+            // The clone is taken after SaveModuleInfoToAutoStepParam, so the earlier writes to
             // NextStepParamInstance are replaced by a copy of param itself.
             SmartSettingConstValue.Instance.NextStepParamInstance = param.Clone();
             //如果使能增加修改功能開始，將已經設置好的參數同步下來
@@ -86,12 +86,12 @@ namespace LCTDataContext
         public static void SaveModuleDisParm()
         {
             // Only the first module is read and written; its DataGroupDriverChipNumPairArray must
-            // already hold at least grouNum entries, or the loop throws.
-            int grouNum = CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].DataGroupCount;
+            // already hold at least groupNum entries, or the loop throws.
+            int groupNum = CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].DataGroupCount;
 
             // Every data group takes the driver chip count of group 0, e.g. with 4 groups and 6
             // chips in group 0, all four pairs get 6.
-            for (int dataGroup = 0; dataGroup < grouNum; dataGroup++)
+            for (int dataGroup = 0; dataGroup < groupNum; dataGroup++)
             {
                 CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].
                     DataGroupDriverChipNumPairArray[dataGroup] = new DataGroupDriverChipNumPair()
@@ -103,9 +103,9 @@ namespace LCTDataContext
 
             // The group array is rebuilt from scratch, discarding earlier entries; a
             // DataGroupCount of 0 leaves an empty array.
-            CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].ModuleGroupInfoArr = new ModuleGroupInfo[grouNum];
+            CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].ModuleGroupInfoArr = new ModuleGroupInfo[groupNum];
 
-            for (int dataGroup = 0; dataGroup < grouNum; dataGroup++)
+            for (int dataGroup = 0; dataGroup < groupNum; dataGroup++)
             {
                 var moduleGroupInfoTmp = new ModuleGroupInfo();
                 moduleGroupInfoTmp.ConnectIndex = 0;
@@ -160,7 +160,7 @@ namespace LCTDataContext
                     CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[intIndex].DecodeTypePro = param.DecodeTypePro;
                 }
                 // The cabinet scan type follows the first module only.
-                CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleScanType = (int)CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].ScanType;
+                CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleScanType = CommonConstValue.Instance.ReceiverCardInstance.ConstData.CabinetConstructionInfo.ModuleInfos[0].ScanType;
             }
             bool hasModify;
             //根据扫描方式不同实例化接收卡，后续扩展插片可以用类 
@@ -192,7 +192,7 @@ namespace LCTDataContext
         /// <summary>
         /// 将模组信息保存到界面显示所需参数中
         /// </summary>
-        private static void SaveModuleInfoToAutoStepPram(AutoSetStepParam param)
+        private static void SaveModuleInfoToAutoStepParam(AutoSetStepParam param)
         {
             SmartSettingConstValue.Instance.NextStepParamInstance.ChipType = param.ChipType;
             SmartSettingConstValue.Instance.NextStepParamInstance.DriverTypePro = param.DriverTypePro;
