@@ -23,6 +23,19 @@ namespace LCTDataContext
     public class SmartSetHelper
     {
         public static IChipSmartSettingStepFactory ChipSmartSettingStepFactory { get; set; }
+
+        /// <summary>
+        /// The receiving card's first chip when it supports smart-setting steps; else null.
+        /// </summary>
+        private static IChipSmartSettingStepFactory FirstChipStepFactory
+        {
+            get
+            {
+                var chipList = CommonConstValue.Instance.ReceiverCardInstance?.ChipList;
+                return chipList?.Count > 0 ? chipList[0] as IChipSmartSettingStepFactory : null;
+            }
+        }
+
         public static ChipBaseProp GetChipBaseProperty(int chipCode)
         {
             var driverInfo = ChipManager.Instance.CallToJs((ModuleChipType)chipCode, "getBaseProp", new object[0]);
@@ -55,7 +68,7 @@ namespace LCTDataContext
             // The step ends, with IsEditing cleared, when there is no card or its first chip does
             // not support smart-setting steps; InitReceiverCardProperty's bool result is ignored,
             // so a failed card creation leaves the previous card in place.
-            if (!(CommonConstValue.Instance.ReceiverCardInstance?.ChipList?.Count > 0 && CommonConstValue.Instance.ReceiverCardInstance.ChipList[0] is IChipSmartSettingStepFactory))
+            if (FirstChipStepFactory == null)
             {
                 ConstValue.Instance.IsEditing = false;
                 return;
@@ -182,7 +195,7 @@ namespace LCTDataContext
 
             // The factory is replaced only when the first chip supports smart-setting steps;
             // otherwise the previous factory stays assigned.
-            if (CommonConstValue.Instance.ReceiverCardInstance?.ChipList?.Count > 0 && CommonConstValue.Instance.ReceiverCardInstance.ChipList[0] is IChipSmartSettingStepFactory)
+            if (FirstChipStepFactory != null)
             {
                 ChipSmartSettingStepFactory = (IChipSmartSettingStepFactory)CommonConstValue.Instance.ReceiverCardInstance.ChipList[0];
             }
@@ -225,7 +238,7 @@ namespace LCTDataContext
         {
             // Nothing is sent without a receiving card whose first chip supports smart-setting
             // steps.
-            if (!(CommonConstValue.Instance.ReceiverCardInstance?.ChipList?.Count > 0 && CommonConstValue.Instance.ReceiverCardInstance.ChipList[0] is IChipSmartSettingStepFactory))
+            if (FirstChipStepFactory == null)
             {
                 return;
             }
